@@ -1,0 +1,15 @@
+using System;
+
+/// <summary>
+/// Serializable so that JsonUtility can map the public field.
+/// </summary>
+[Serializable]
+public class GoogleSavedData
+{
+    public int highScore;
+
+    public GoogleSavedData()
+    {
+        
+    }
+}
