@@ -1,5 +1,6 @@
 using GoogleMobileAds.Api;
 using UnityEngine;
+using UnityEngine.Advertisements;
 
 public class AdManager : MonoBehaviour
 {
@@ -92,6 +93,6 @@ public class AdManager : MonoBehaviour
         {
             zoneId = null;
         }
-
+        Advertisement.Show(zoneId);
     }
 }

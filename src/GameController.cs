@@ -35,6 +35,8 @@ public class GameController : MonoBehaviour
     public float speedR;
     public float speedD;
     public bool moveCamera;
+    public Transform cameraGamePoint;
+    public Transform cameraMenuPoint;
 
 
     public Image windPow;
@@ -148,6 +150,33 @@ public class GameController : MonoBehaviour
 
         KeyCodeControl();
         GyroControl();
+        if (moveCamera)
+        {
+            MoveCamera();
+        }
+    }
+
+    /// <summary>
+    /// The camera flies to the game point before a run and to the menu point otherwise; on arrival
+    /// the interim state becomes the one it leads to.
+    /// </summary>
+    void MoveCamera()
+    {
+        Transform point = state == gameStrings.STATE_BEFORE_GAME ? cameraGamePoint : cameraMenuPoint;
+        Transform cameraTransform = Camera.main.transform;
+        cameraTransform.position = Vector3.MoveTowards(cameraTransform.position, point.position, 10 * Time.deltaTime);
+        if (cameraTransform.position == point.position)
+        {
+            moveCamera = false;
+            if (state == gameStrings.STATE_BEFORE_GAME)
+            {
+                state = gameStrings.STATE_GAME;
+            }
+            else if (state == gameStrings.STATE_BEFORE_MENU)
+            {
+                state = gameStrings.STATE_MENU;
+            }
+        }
     }
 
     #endregion
@@ -155,6 +184,8 @@ public class GameController : MonoBehaviour
     {
         if (gyroControl)
         {
+            // A tilt of about 12 degrees passes the threshold of 2; tilting left steers left.
+            moveSpeedGyro = -Input.acceleration.x * 10;
             // The dead zone is uneven: between 1 and 2 in either direction the previous left/right
             // flags are kept, which stops them flickering near the threshold.
             if (moveSpeedGyro > 2)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using UnityEngine.Networking;
 
 /// <summary>
 /// Singleton that swaps the menu, shop, game and pause panels, tracking the current screen in
