@@ -4,6 +4,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -47,6 +48,9 @@ public static class Host
                 {
                     Engine.Step(FRAME);
                 }
+                // Work off the main thread, such as the cloud sync's answer, gets a moment of real
+                // time to land, as it would while the game time passes on a phone.
+                Thread.Sleep(50);
                 break;
             case "press":
                 Engine.Press(Enum.Parse<KeyCode>(argument));
