@@ -1,9 +1,10 @@
 // Stand-in for the Firebase app: it only records the database URL that the game gives it.
-namespace Firebase;
-
-public class FirebaseApp
+namespace Firebase
 {
-    public static FirebaseApp DefaultInstance { get; } = new FirebaseApp();
+    public class FirebaseApp
+    {
+        public static FirebaseApp DefaultInstance { get; } = new FirebaseApp();
 
-    public string DatabaseUrl { get; internal set; }
+        public string DatabaseUrl { get; internal set; }
+    }
 }

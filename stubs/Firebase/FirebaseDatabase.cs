@@ -7,109 +7,110 @@ using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 
-namespace Firebase.Database;
-
-public class FirebaseDatabase
+namespace Firebase.Database
 {
-    static readonly object gate = new object();
-    static string filePath;
-
-    public static FirebaseDatabase DefaultInstance { get; } = new FirebaseDatabase();
-
-    // FIREBASE_DB_FILE, or firebase-database.json in local application data/river-kraken.
-    public static string FilePath
+    public class FirebaseDatabase
     {
-        get
+        static readonly object gate = new object();
+        static string filePath;
+
+        public static FirebaseDatabase DefaultInstance { get; } = new FirebaseDatabase();
+
+        // FIREBASE_DB_FILE, or firebase-database.json in local application data/river-kraken.
+        public static string FilePath
         {
-            return filePath ?? Environment.GetEnvironmentVariable("FIREBASE_DB_FILE") ??
-                Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "river-kraken", "firebase-database.json");
-        }
-        set { filePath = value; }
-    }
-
-    public DatabaseReference RootReference => new DatabaseReference(new string[0]);
-
-    public DatabaseReference GetReference(string _path) => RootReference.Child(_path);
-
-    // Under the lock, gives the stored tree to _change, then saves it unless _change is null.
-    internal static JsonNode Use(Action<JsonObject> _change)
-    {
-        lock (gate)
-        {
-            string path = FilePath;
-            JsonObject holder = new JsonObject { ["tree"] = File.Exists(path) ? JsonNode.Parse(File.ReadAllText(path)) : null };
-            if (_change != null)
+            get
             {
-                _change(holder);
-                Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
-                File.WriteAllText(path, holder["tree"]?.ToJsonString() ?? "null");
+                return filePath ?? Environment.GetEnvironmentVariable("FIREBASE_DB_FILE") ??
+                    Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "river-kraken", "firebase-database.json");
             }
-            return holder["tree"];
+            set { filePath = value; }
         }
-    }
-}
 
-public class DatabaseReference
-{
-    readonly string[] keys;
+        public DatabaseReference RootReference => new DatabaseReference(new string[0]);
 
-    internal DatabaseReference(string[] _keys) => keys = _keys;
+        public DatabaseReference GetReference(string _path) => RootReference.Child(_path);
 
-    public DatabaseReference Child(string _key) => new DatabaseReference(keys.Append(_key).ToArray());
-
-    // Replaces what is stored here; bad JSON faults the task.
-    public Task SetRawJsonValueAsync(string _json)
-    {
-        try
+        // Under the lock, gives the stored tree to _change, then saves it unless _change is null.
+        internal static JsonNode Use(Action<JsonObject> _change)
         {
-            JsonNode value = JsonNode.Parse(_json);
-            FirebaseDatabase.Use(holder =>
+            lock (gate)
             {
-                JsonObject parent = holder;
-                string last = "tree";
-                foreach (string key in keys)
+                string path = FilePath;
+                JsonObject holder = new JsonObject { ["tree"] = File.Exists(path) ? JsonNode.Parse(File.ReadAllText(path)) : null };
+                if (_change != null)
                 {
-                    parent = parent[last] as JsonObject ?? (JsonObject)(parent[last] = new JsonObject());
-                    last = key;
+                    _change(holder);
+                    Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
+                    File.WriteAllText(path, holder["tree"]?.ToJsonString() ?? "null");
                 }
-                parent[last] = value;
-            });
-            return Task.CompletedTask;
-        }
-        catch (Exception ex)
-        {
-            return Task.FromException(ex);
+                return holder["tree"];
+            }
         }
     }
 
-    // Completes on the thread pool, so continuations run off the main thread.
-    public Task<DataSnapshot> GetValueAsync()
+    public class DatabaseReference
     {
-        return Task.Run(() => keys.Aggregate(new DataSnapshot(FirebaseDatabase.Use(null)), (s, key) => s.Child(key)));
-    }
-}
+        readonly string[] keys;
 
-public class DataSnapshot
-{
-    readonly JsonNode node;
+        internal DatabaseReference(string[] _keys) => keys = _keys;
 
-    internal DataSnapshot(JsonNode _node) => node = _node;
+        public DatabaseReference Child(string _key) => new DatabaseReference(keys.Append(_key).ToArray());
 
-    public DataSnapshot Child(string _key) => new DataSnapshot((node as JsonObject)?[_key]);
-
-    // A string, long, double, bool, Dictionary or List; null where nothing is stored.
-    public object Value => ToValue(node);
-
-    static object ToValue(JsonNode _node)
-    {
-        return _node?.GetValueKind() switch
+        // Replaces what is stored here; bad JSON faults the task.
+        public Task SetRawJsonValueAsync(string _json)
         {
-            JsonValueKind.Object => _node.AsObject().ToDictionary(p => p.Key, p => ToValue(p.Value)),
-            JsonValueKind.Array => _node.AsArray().Select(ToValue).ToList(),
-            JsonValueKind.Number => _node.AsValue().TryGetValue(out long l) ? l : (object)_node.GetValue<double>(),
-            JsonValueKind.String => _node.GetValue<string>(),
-            JsonValueKind.True or JsonValueKind.False => _node.GetValue<bool>(),
-            _ => null
-        };
+            try
+            {
+                JsonNode value = JsonNode.Parse(_json);
+                FirebaseDatabase.Use(holder =>
+                {
+                    JsonObject parent = holder;
+                    string last = "tree";
+                    foreach (string key in keys)
+                    {
+                        parent = parent[last] as JsonObject ?? (JsonObject)(parent[last] = new JsonObject());
+                        last = key;
+                    }
+                    parent[last] = value;
+                });
+                return Task.CompletedTask;
+            }
+            catch (Exception ex)
+            {
+                return Task.FromException(ex);
+            }
+        }
+
+        // Completes on the thread pool, so continuations run off the main thread.
+        public Task<DataSnapshot> GetValueAsync()
+        {
+            return Task.Run(() => keys.Aggregate(new DataSnapshot(FirebaseDatabase.Use(null)), (s, key) => s.Child(key)));
+        }
+    }
+
+    public class DataSnapshot
+    {
+        readonly JsonNode node;
+
+        internal DataSnapshot(JsonNode _node) => node = _node;
+
+        public DataSnapshot Child(string _key) => new DataSnapshot((node as JsonObject)?[_key]);
+
+        // A string, long, double, bool, Dictionary or List; null where nothing is stored.
+        public object Value => ToValue(node);
+
+        static object ToValue(JsonNode _node)
+        {
+            return _node?.GetValueKind() switch
+            {
+                JsonValueKind.Object => _node.AsObject().ToDictionary(p => p.Key, p => ToValue(p.Value)),
+                JsonValueKind.Array => _node.AsArray().Select(ToValue).ToList(),
+                JsonValueKind.Number => _node.AsValue().TryGetValue(out long l) ? l : (object)_node.GetValue<double>(),
+                JsonValueKind.String => _node.GetValue<string>(),
+                JsonValueKind.True or JsonValueKind.False => _node.GetValue<bool>(),
+                _ => null
+            };
+        }
     }
 }

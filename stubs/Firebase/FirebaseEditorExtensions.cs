@@ -1,7 +1,8 @@
 // Stand-in for Firebase's editor extensions: setting the database URL dials nothing.
-namespace Firebase.Unity.Editor;
-
-public static class FirebaseEditorExtensions
+namespace Firebase.Unity.Editor
 {
-    public static void SetEditorDatabaseUrl(this FirebaseApp _app, string _url) => _app.DatabaseUrl = _url;
+    public static class FirebaseEditorExtensions
+    {
+        public static void SetEditorDatabaseUrl(this FirebaseApp _app, string _url) => _app.DatabaseUrl = _url;
+    }
 }

@@ -4,87 +4,88 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace GoogleMobileAds.Api;
-
-public enum AdPosition
+namespace GoogleMobileAds.Api
 {
-    Bottom
-}
-
-public enum AdSize
-{
-    Banner
-}
-
-public class AdRequest
-{
-    public class Builder
+    public enum AdPosition
     {
-        public AdRequest Build() => new AdRequest();
+        Bottom
     }
-}
 
-// Once loaded it is shown and stays up: it never closes or fails.
-public class BannerView
-{
-    readonly string id;
-
-    public event EventHandler<EventArgs> OnAdLoaded;
-    public event EventHandler<EventArgs> OnAdClosed { add { } remove { } }
-    public event EventHandler<EventArgs> OnAdFailedToLoad { add { } remove { } }
-
-    public BannerView(string _adUnitId, AdSize _size, AdPosition _position) => id = _adUnitId;
-
-    public void LoadAd(AdRequest _request)
+    public enum AdSize
     {
-        AdFrames.Later(() =>
+        Banner
+    }
+
+    public class AdRequest
+    {
+        public class Builder
         {
-            Console.WriteLine("[ads] banner " + id + " shown");
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
-        });
-    }
-}
-
-public class InterstitialAd
-{
-    readonly string id;
-
-    public event EventHandler<EventArgs> OnAdLoaded;
-    public event EventHandler<EventArgs> OnAdClosed;
-
-    public InterstitialAd(string _adUnitId) => id = _adUnitId;
-
-    public void LoadAd(AdRequest _request) => AdFrames.Later(() => OnAdLoaded?.Invoke(this, EventArgs.Empty));
-
-    // The player closes it a frame later.
-    public void Show()
-    {
-        Console.WriteLine("[ads] interstitial " + id + " shown");
-        AdFrames.Later(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
-    }
-}
-
-// Its Update runs the actions queued in an earlier frame; a frame is known by Time.time.
-class AdFrames : MonoBehaviour
-{
-    static readonly List<(float time, Action action)> queue = new List<(float, Action)>();
-    static AdFrames runner;
-
-    internal static void Later(Action _action)
-    {
-        if (runner == null)
-        {
-            GameObject go = new GameObject("Ad service");
-            DontDestroyOnLoad(go);
-            runner = go.AddComponent<AdFrames>();
+            public AdRequest Build() => new AdRequest();
         }
-        queue.Add((Time.time, _action));
     }
 
-    void Update()
+    // Once loaded it is shown and stays up: it never closes or fails.
+    public class BannerView
     {
-        List<(float time, Action action)> due = queue.FindAll(q => q.time < Time.time);
-        queue.RemoveAll(q => q.time < Time.time);
-        due.ForEach(q => q.action());
+        readonly string id;
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<EventArgs> OnAdClosed { add { } remove { } }
+        public event EventHandler<EventArgs> OnAdFailedToLoad { add { } remove { } }
+
+        public BannerView(string _adUnitId, AdSize _size, AdPosition _position) => id = _adUnitId;
+
+        public void LoadAd(AdRequest _request)
+        {
+            AdFrames.Later(() =>
+            {
+                Console.WriteLine("[ads] banner " + id + " shown");
+                OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            });
+        }
+    }
+
+    public class InterstitialAd
+    {
+        readonly string id;
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<EventArgs> OnAdClosed;
+
+        public InterstitialAd(string _adUnitId) => id = _adUnitId;
+
+        public void LoadAd(AdRequest _request) => AdFrames.Later(() => OnAdLoaded?.Invoke(this, EventArgs.Empty));
+
+        // The player closes it a frame later.
+        public void Show()
+        {
+            Console.WriteLine("[ads] interstitial " + id + " shown");
+            AdFrames.Later(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
+        }
+    }
+
+    // Its Update runs the actions queued in an earlier frame; a frame is known by Time.time.
+    class AdFrames : MonoBehaviour
+    {
+        static readonly List<(float time, Action action)> queue = new List<(float, Action)>();
+        static AdFrames runner;
+
+        internal static void Later(Action _action)
+        {
+            if (runner == null)
+            {
+                GameObject go = new GameObject("Ad service");
+                DontDestroyOnLoad(go);
+                runner = go.AddComponent<AdFrames>();
+            }
+            queue.Add((Time.time, _action));
+        }
+
+        void Update()
+        {
+            List<(float time, Action action)> due = queue.FindAll(q => q.time < Time.time);
+            queue.RemoveAll(q => q.time < Time.time);
+            due.ForEach(q => q.action());
+        }
     }
 }
