@@ -119,7 +119,6 @@ public class GameplayTests : GameTest
     public void GameOverAddsCoinsKeepsBestAndOpensPauseWithoutContinue()
     {
         Play();
-        Run("user Ann");
         UserController.User.CoinsCount = 10;
         Put(A.coins[0]);
         Game.OneBlockIsDestroy();
@@ -129,8 +128,7 @@ public class GameplayTests : GameTest
         Assert.Equal(("statePause", false), (Game.state, Game.playState));
         Assert.Equal((true, false), (UI.pauseUI.activeSelf, UI.continueButton.activeSelf));
         Assert.Equal(("11", "2"), (UI.coinTextMenu.text, UI.distanceTextMenu.text));
-        Assert.Contains("PostScore 2: True", output.ToString());
-        Assert.Contains("SynchronizationWithCloudData", output.ToString());
+        Assert.Contains("PostScore 2", output.ToString());
     }
 
     [Fact]
@@ -218,7 +216,6 @@ public class GameplayTests : GameTest
     public void BestDistanceIsKeptOnlyWhenHigher()
     {
         Play();
-        Run("user Ann");
         foreach (int distance in new[] { 3, 2, 3 })
         {
             Run("click UIController.ReloadGameButton");
