@@ -16,7 +16,6 @@ namespace UnityEngine
         }
 
         public static Vector2 zero { get { return new Vector2(0, 0); } }
-        public static Vector2 one { get { return new Vector2(1, 1); } }
         public static Vector2 up { get { return new Vector2(0, 1); } }
 
         public static Vector2 operator +(Vector2 _a, Vector2 _b) { return new Vector2(_a.x + _b.x, _a.y + _b.y); }
@@ -179,7 +178,6 @@ namespace UnityEngine
         public static float Sin(float _f) { return (float)Math.Sin(_f); }
         public static float Cos(float _f) { return (float)Math.Cos(_f); }
         public static float Clamp(float _value, float _min, float _max) { return Math.Max(_min, Math.Min(_max, _value)); }
-        public static float Lerp(float _a, float _b, float _t) { return _a + (_b - _a) * Clamp(_t, 0, 1); }
     }
 
     public struct Color
