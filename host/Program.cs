@@ -119,6 +119,24 @@ public static class Host
         return string.Format(CultureInfo.InvariantCulture,
             "state: {0}  play: {1}  speed: {2:0.00}\nlife: {3}  coins: {4}  distance: {5}\nmenu coins: {6}  best distance: {7}\npanels: {8}\nship x: {9:0.00}  kraken z: {10:0.00}  camera: {11}\n",
             game.state, game.playState, game.gameSpeed, ui.lifeCounter.text, ui.CoinCounter.text, ui.DistanceCounter.text,
-            ui.coinTextMenu.text, ui.distanceTextMenu.text, panels, player.transform.position.x, player.kraken.transform.position.z, Camera.main.transform.position);
+            ui.coinTextMenu.text, ui.distanceTextMenu.text, panels, player.transform.position.x, player.kraken.transform.position.z, Camera.main.transform.position)
+            + ShowStoryShopSound(ui);
+    }
+
+    /// <summary>
+    /// The story's button and images, the shop's coins and buy buttons, and what the speakers play.
+    /// </summary>
+    static string ShowStoryShopSound(UIController _ui)
+    {
+        StoryAnimation story = UnityEngine.Object.FindObjectOfType<StoryAnimation>();
+        SoundController sound = SoundController.Self;
+        string images = string.Join(" ", story.images.Select(i => i.color.a.ToString("0.00", CultureInfo.InvariantCulture)));
+        string buttons = string.Join(" ", AssetsCantroller.Self.buyMeButtons.Select((b, i) => b.activeSelf ? (i + 1).ToString() : null).Where(n => n != null));
+        string oneShots = string.Join(" ", Engine.Objects().Where(o => o.GetComponent<Audio>() != null).Select(o => o.name));
+        return string.Format("story: button {0}  images alpha: {1}\nshop coins: {2}  buy buttons up: {3}\n" +
+            "sound: music {4}  sea {5}  one-shots: {6}  buttons: sound {7}  music {8}\n",
+            story.stroryButton.activeSelf ? "shown" : "hidden", images, _ui.coinTextShop.text, buttons,
+            sound.musicGame.isPlaying ? "playing" : "paused", sound.musicSea.isPlaying ? "playing" : "paused", oneShots,
+            _ui.soundImage.color.Equals(Color.black) ? "black" : "white", _ui.musicImage.color.Equals(Color.black) ? "black" : "white");
     }
 }

@@ -97,8 +97,9 @@ public static class Scenes
         story.images = new Image[4];
         for (int i = 0; i < story.images.Length; i++)
         {
-            story.images[i] = Ui("StoryImage" + i, canvas).gameObject.AddComponent<Image>();
+            story.images[i] = Ui("StoryImage" + i, story.stroryButton.transform).gameObject.AddComponent<Image>();
         }
+        story.stroryButton.SetActive(false);
 
         Child("Windmill", null, typeof(RotateWindmill)).transform.position = new Vector3(-8, 0, 20);
         Rotate flag = Child("Flag", null, typeof(Rotate)).GetComponent<Rotate>();

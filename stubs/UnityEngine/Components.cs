@@ -1,5 +1,5 @@
 // Stand-in for the engine's built-in components: AudioSource and AudioClip (blank, no sound is made),
-// Animator (its bool parameters), Camera, Collider (a box for trigger contacts), the UI's Image and
+// Animator (blank, nothing is animated), Camera, Collider (a box for trigger contacts), the UI's Image and
 // Text, and Social, the sign-in and leaderboard service.
 using System;
 using System.Collections.Generic;
@@ -52,16 +52,8 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        [NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-
         public void SetBool(string _name, bool _value)
         {
-            bools[_name] = _value;
-        }
-
-        public bool GetBool(string _name)
-        {
-            return bools.TryGetValue(_name, out bool value) && value;
         }
     }
 

@@ -25,7 +25,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> released = new HashSet<KeyCode>();
         static int suspended;
         static int pendingScene = -1;
-        static AsyncOperation pendingOperation;
 
         /// <summary>
         /// Set to rethrow a script's exception instead of logging it as the engine does.
@@ -84,8 +83,7 @@ namespace UnityEngine
         internal static AsyncOperation QueueScene(int _index, string _name)
         {
             pendingScene = _name == null ? _index : scenes.First(s => s.Value.name == _name).Key;
-            pendingOperation = new AsyncOperation();
-            return pendingOperation;
+            return new AsyncOperation();
         }
 
         #region Frame
@@ -323,7 +321,6 @@ namespace UnityEngine
             {
                 RefreshOne(go);
             }
-            pendingOperation.isDone = true;
         }
         #endregion
 
