@@ -1,10 +1,8 @@
-// Stand-in for the Firebase app: it only records the database URL that the game gives it.
+// Stand-in for the Firebase app: the one instance that the game hands to the editor extensions.
 namespace Firebase
 {
     public class FirebaseApp
     {
         public static FirebaseApp DefaultInstance { get; } = new FirebaseApp();
-
-        public string DatabaseUrl { get; internal set; }
     }
 }

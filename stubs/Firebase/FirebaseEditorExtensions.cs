@@ -3,6 +3,8 @@ namespace Firebase.Unity.Editor
 {
     public static class FirebaseEditorExtensions
     {
-        public static void SetEditorDatabaseUrl(this FirebaseApp _app, string _url) => _app.DatabaseUrl = _url;
+        public static void SetEditorDatabaseUrl(this FirebaseApp _app, string _url)
+        {
+        }
     }
 }
