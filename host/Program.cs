@@ -44,13 +44,13 @@ public static class Host
             case "":
                 break;
             case "wait":
+                // Work off the main thread, such as the cloud sync's answer, gets a moment of real
+                // time to land before the frames, as it would while the game time passes on a phone.
+                Thread.Sleep(50);
                 for (int frames = (int)Math.Round(float.Parse(argument, CultureInfo.InvariantCulture) / FRAME); frames > 0; frames--)
                 {
                     Engine.Step(FRAME);
                 }
-                // Work off the main thread, such as the cloud sync's answer, gets a moment of real
-                // time to land, as it would while the game time passes on a phone.
-                Thread.Sleep(50);
                 break;
             case "press":
                 Engine.Press(Enum.Parse<KeyCode>(argument));

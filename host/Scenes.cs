@@ -223,7 +223,8 @@ public static class Scenes
         tower.waitTimeMax = 3;
         tower.topPart = Child("TopPart", tower.transform);
         tower.topPart.transform.localPosition = new Vector3(0, 4, 0);
-        tower.bulletsTransform = Child("Bullets", tower.topPart.transform);
+        tower.bulletsTransform = Child("Bullets", tower.transform);
+        tower.bulletsTransform.transform.localPosition = new Vector3(0, 4, 0);
         _assets.bullet = Engine.Prefab("Bullet");
 
         _assets.wind = Item("Wind", "Wind", typeof(wideBlock));

@@ -16,6 +16,7 @@ public class AdManager : MonoBehaviour
 
 
     InterstitialAd interstitial;
+    BannerView bannerView;
     public static AdManager Instance { get; set; }
     public string zoneId;
 
@@ -35,15 +36,19 @@ public class AdManager : MonoBehaviour
 
     private void RequestBanner()
     {
-        // Each call builds a new banner. Closing it or failing to load calls RequestBanner again
-        // right away, with no delay.
-        BannerView bannerView = new BannerView(bunnerID, AdSize.Banner, AdPosition.Bottom);
+        // Each call destroys the last banner and builds a new one. Closing it calls RequestBanner
+        // again right away; failing to load calls it after half a minute.
+        if (bannerView != null)
+        {
+            bannerView.Destroy();
+        }
+        bannerView = new BannerView(bunnerID, AdSize.Banner, AdPosition.Bottom);
         AdRequest request = new AdRequest.Builder().Build();
         bannerView.LoadAd(request);
 
         // Provide event handlers
         bannerView.OnAdClosed += OnAdClosed;
-        bannerView.OnAdFailedToLoad += OnAdClosed;
+        bannerView.OnAdFailedToLoad += OnBannerFailedToLoad;
     }
 
     private void OnAdClosed(object sender, System.EventArgs args)
@@ -51,10 +56,20 @@ public class AdManager : MonoBehaviour
         RequestBanner();
     }
 
+    private void OnBannerFailedToLoad(object sender, System.EventArgs args)
+    {
+        Invoke("RequestBanner", 30f);
+    }
+
     public void RequestInterstitial()
     {
         string rrr = interstitialID;
-        // Each call creates and loads a fresh interstitial. Closing it requests the next one.
+        // Each call destroys the last interstitial, then creates and loads a fresh one. Closing it
+        // requests the next one.
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
         interstitial = new InterstitialAd(interstitialID);
         AdRequest request = new AdRequest.Builder().Build();
         interstitial.LoadAd(request);

@@ -1,4 +1,5 @@
 using Firebase.Database;
+using Firebase.Extensions;
 using System;
 using System.Security.Cryptography;
 using System.Text;
@@ -56,12 +57,12 @@ public static class FirebaseLogic
 
         try
         {
-            // The continuation runs off the main thread, yet it touches UserController and
+            // The continuation runs on the main thread, as it touches UserController and
             // UIController.
             FirebaseDatabase.DefaultInstance.
                 GetReference(GameController.Self.platformType).
                 Child(Social.localUser.userName).
-                GetValueAsync().ContinueWith(task =>
+                GetValueAsync().ContinueWithOnMainThread(task =>
                 {
                     if (task.IsFaulted)
                     {

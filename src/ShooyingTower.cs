@@ -33,7 +33,7 @@ public class ShooyingTower : MonoBehaviour
         waitTime -= Time.deltaTime;
         if(waitTime <= 0)
         {
-            float ang = topPart.transform.rotation.eulerAngles.y * Mathf.Rad2Deg;
+            float ang = topPart.transform.rotation.eulerAngles.z * Mathf.Deg2Rad;
 
             Vector3 _pos = Vector3.zero;
 

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
-using System.Threading;
 using Firebase.Database;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -12,13 +11,14 @@ public class OnlineTests : GameTest
 {
     static readonly FieldInfo Interstitial = typeof(AdManager).GetField("interstitial", BindingFlags.NonPublic | BindingFlags.Instance);
 
+    // Runs frames until _done, as the game's answers from the cloud land in a frame.
     static void Until(Func<bool> _done)
     {
         Stopwatch clock = Stopwatch.StartNew();
         while (!_done())
         {
             Assert.True(clock.ElapsedMilliseconds < 5000, "timed out");
-            Thread.Sleep(10);
+            Run("wait 0.02");
         }
     }
 
@@ -92,6 +92,19 @@ public class OnlineTests : GameTest
         Assert.NotNull(Interstitial.GetValue(AdManager.Instance));
         Run("click AdManager.ShowAdVideo");
         Assert.Contains("[ads] video shown in zone default", output.ToString());
+    }
+
+    [Fact]
+    public void OfflineBannerIsTriedAgainAfterHalfAMinuteInPlaceOfTheLast()
+    {
+        Run("network off");
+        SceneManager.LoadScene(0);
+        Run("wait 3");
+        Assert.Equal(2, output.ToString().Split("[ads] banner banner-android failed to load").Length);
+        Assert.DoesNotContain("[ads] banner banner-android destroyed", output.ToString());
+        Run("network on", "wait 30");
+        Assert.Contains("[ads] banner banner-android destroyed", output.ToString());
+        Assert.Contains("[ads] banner banner-android shown", output.ToString());
     }
 
     [Fact]

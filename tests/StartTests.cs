@@ -96,6 +96,7 @@ public class StartTests : GameTest
         GameObject coin = Object.Instantiate(assets.coins[0], new Vector3(9, 0, 40), Quaternion.identity);
         GameObject cloud = Object.Instantiate(assets.clouds[0], new Vector3(9, 0, 40), Quaternion.identity);
         ShooyingTower tower = Object.Instantiate(assets.shootingTower, new Vector3(9, 0, 40), Quaternion.identity).GetComponent<ShooyingTower>();
+        tower.topPart.transform.localRotation = Quaternion.Euler(0, 0, 45);
         Run("wait 0.5");
         Assert.NotEqual(Quaternion.identity.eulerAngles, coin.transform.eulerAngles);
         Assert.True(cloud.transform.position.z < 40);
@@ -103,6 +104,8 @@ public class StartTests : GameTest
         Assert.All(tower.bulletsList, b => Assert.Same(tower.bulletsTransform.transform, b.transform.parent));
         Assert.Equal(4, tower.bulletsList.Select(b => b.transform.localPosition.ToString()).Distinct().Count());
         Assert.All(tower.bulletsList, b => Assert.True(b.transform.localPosition.y < 0));
+        // The top part is turned 45 degrees, so each bullet flies on a diagonal.
+        Assert.All(tower.bulletsList, b => Assert.True(System.Math.Abs(System.Math.Abs(b.transform.localPosition.x) - System.Math.Abs(b.transform.localPosition.z)) < 0.1f));
     }
 
     [Fact]

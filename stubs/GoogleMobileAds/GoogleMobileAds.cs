@@ -24,14 +24,14 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    // Once loaded it is shown and stays up: it never closes or fails.
+    // Offline it fails to load; once loaded it is shown and stays up until destroyed: it never closes.
     public class BannerView
     {
         readonly string id;
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<EventArgs> OnAdClosed { add { } remove { } }
-        public event EventHandler<EventArgs> OnAdFailedToLoad { add { } remove { } }
+        public event EventHandler<EventArgs> OnAdFailedToLoad;
 
         public BannerView(string _adUnitId, AdSize _size, AdPosition _position) => id = _adUnitId;
 
@@ -39,10 +39,18 @@ namespace GoogleMobileAds.Api
         {
             AdFrames.Later(() =>
             {
+                if (Application.internetReachability == NetworkReachability.NotReachable)
+                {
+                    Console.WriteLine("[ads] banner " + id + " failed to load");
+                    OnAdFailedToLoad?.Invoke(this, EventArgs.Empty);
+                    return;
+                }
                 Console.WriteLine("[ads] banner " + id + " shown");
                 OnAdLoaded?.Invoke(this, EventArgs.Empty);
             });
         }
+
+        public void Destroy() => Console.WriteLine("[ads] banner " + id + " destroyed");
     }
 
     public class InterstitialAd
@@ -53,6 +61,11 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdClosed;
 
         public InterstitialAd(string _adUnitId) => id = _adUnitId;
+
+        // Nothing native is held, so nothing is freed.
+        public void Destroy()
+        {
+        }
 
         public void LoadAd(AdRequest _request) => AdFrames.Later(() => OnAdLoaded?.Invoke(this, EventArgs.Empty));
 

@@ -2,13 +2,16 @@
 // to register scenes, prefabs and resources, to step frames and to press keys; the game never calls it.
 // Life cycle in the engine's order: Awake and OnEnable when an object is created or activated (all
 // Awakes of a loading scene before any Start), Start before a component's first Update, then
-// Update, coroutines, trigger contacts, deferred destroys and a pending scene load in each frame.
+// Update, work handed to the main thread, coroutines, trigger contacts, deferred destroys and a
+// pending scene load in each frame.
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -23,6 +26,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
         static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> released = new HashSet<KeyCode>();
+        static readonly ConcurrentQueue<Action> mainThreadWork = new ConcurrentQueue<Action>();
         static int suspended;
         static int pendingScene = -1;
 
@@ -86,6 +90,25 @@ namespace UnityEngine
             return new AsyncOperation();
         }
 
+        /// <summary>
+        /// Takes _action from any thread; the main thread runs it in its next frame.
+        /// </summary>
+        internal static void OnMainThread(Action _action)
+        {
+            mainThreadWork.Enqueue(_action);
+        }
+
+        /// <summary>
+        /// Throws, as the engine does, when _api is called from a task's worker thread.
+        /// </summary>
+        internal static void MainThreadOnly(string _api)
+        {
+            if (Task.CurrentId != null)
+            {
+                throw new InvalidOperationException(_api + " can only be called from the main thread.");
+            }
+        }
+
         #region Frame
         /// <summary>
         /// One frame of _deltaTime seconds.
@@ -118,6 +141,21 @@ namespace UnityEngine
                     {
                         Call(mb, "Update");
                     }
+                }
+            }
+            while (mainThreadWork.TryDequeue(out Action action))
+            {
+                try
+                {
+                    action();
+                }
+                catch (Exception ex)
+                {
+                    if (rethrow)
+                    {
+                        throw;
+                    }
+                    Debug.LogError(ex);
                 }
             }
             foreach (Coroutine c in coroutines.ToArray())

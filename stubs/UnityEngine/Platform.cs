@@ -45,7 +45,8 @@ namespace UnityEngine
 
     /// <summary>
     /// Kept in the JSON file at FilePath: the PLAYERPREFS_FILE environment variable, or
-    /// PlayerPrefs.json in the user's local application data folder.
+    /// PlayerPrefs.json in the user's local application data folder. As in the engine, a task's
+    /// worker thread may not use it.
     /// </summary>
     public static class PlayerPrefs
     {
@@ -70,6 +71,7 @@ namespace UnityEngine
         {
             get
             {
+                Engine.MainThreadOnly("PlayerPrefs");
                 if (data == null)
                 {
                     data = File.Exists(FilePath) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) : new Dictionary<string, string>();
