@@ -63,7 +63,6 @@ public class AdManager : MonoBehaviour
 
     public void RequestInterstitial()
     {
-        string rrr = interstitialID;
         // Each call destroys the last interstitial, then creates and loads a fresh one. Closing it
         // requests the next one.
         if (interstitial != null)

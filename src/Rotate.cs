@@ -7,8 +7,7 @@ public class Rotate : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float hyu = 0;
         // Turns speed degrees around axis every frame, so the rate follows frame rate.
-        transform.Rotate(axis, hyu + speed);
+        transform.Rotate(axis, speed);
     }
 }

@@ -47,7 +47,7 @@ public class ShooyingTower : MonoBehaviour
                 // while Y eases in, giving a dropping arc over speed × 0.9 seconds.
                 _pos = new Vector3(z, -1.5f, x) * 5;
                 bulletsList[i].transform.position = bulletsTransform.transform.position;
-                bulletsList[i].transform.DOLocalMoveX(_pos.x, speed * 0.9f).SetEase(Ease.Linear); ;
+                bulletsList[i].transform.DOLocalMoveX(_pos.x, speed * 0.9f).SetEase(Ease.Linear);
                 bulletsList[i].transform.DOLocalMoveZ(_pos.z, speed * 0.9f).SetEase(Ease.Linear);
                 bulletsList[i].transform.DOLocalMoveY(_pos.y, speed * 0.9f).SetEase(Ease.InQuad);
             }
