@@ -84,7 +84,7 @@ public class GameController : MonoBehaviour
 
         UIController.Self.UpdateMenuRecordsText();
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
-        state = "stateMenu";
+        state = gameStrings.STATE_MENU;
         move = false;
         gyroControl = true;
         moveCamera = true;

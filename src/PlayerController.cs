@@ -112,7 +112,7 @@ public class PlayerController : MonoBehaviour
             
         }
         
-        if (GameController.Self.state == "stateMenu")
+        if (GameController.Self.state == gameStrings.STATE_MENU)
         {
             if (transform.position != Vector3.zero)
             {
@@ -152,7 +152,7 @@ public class PlayerController : MonoBehaviour
     }
     private void OnTriggerEnter(Collider other)
     {
-        if (GameController.Self.state == "stateGame")
+        if (GameController.Self.state == gameStrings.STATE_GAME)
         {
             if (other.tag == "Enemy")
             {
@@ -199,7 +199,7 @@ public class PlayerController : MonoBehaviour
                 StartCoroutine(SupperStateToOff());
             }
         }
-        else if (GameController.Self.state == "stateMenu" || GameController.Self.state == "stateShop")
+        else if (GameController.Self.state == gameStrings.STATE_MENU || GameController.Self.state == gameStrings.STATE_SHOP)
         {
             if (other.tag == "Tower"|| other.tag == "Enemy" || other.tag == "Coin" || other.tag == "Axe" || other.tag == "Hearth")
             {

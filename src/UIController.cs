@@ -107,7 +107,7 @@ public class UIController : MonoBehaviour
     /// </summary>
     void Start()
     {
-        CloseCurentUI("stateBeforeMenu");
+        CloseCurentUI(gameStrings.STATE_BEFORE_MENU);
         menuUI.SetActive(true);
         gameUI.SetActive(false);
         shopUI.SetActive(false);
@@ -131,20 +131,20 @@ public class UIController : MonoBehaviour
         UpdateMenuRecordsText();
         switch (GameController.Self.state)
         {
-            case "stateBeforeGame":
+            case gameStrings.STATE_BEFORE_GAME:
                 break;
-            case "stateGame":
+            case gameStrings.STATE_GAME:
                 UIAnimation.instance.GoToGame(false);
                 break;
-            case "stateBeforeMenu":
+            case gameStrings.STATE_BEFORE_MENU:
                 break;
-            case "stateMenu":
+            case gameStrings.STATE_MENU:
                 UIAnimation.instance.GoToMenu(false);
                 break;
-            case "statePause":
+            case gameStrings.STATE_PAUSE:
                 UIAnimation.instance.GoToPause(false);
                 break;
-            case "stateShop":
+            case gameStrings.STATE_SHOP:
                 UIAnimation.instance.GoToShop(false);
                 break;
         }
@@ -152,19 +152,19 @@ public class UIController : MonoBehaviour
         GameController.Self.state = _newxtState;
         switch (GameController.Self.state)
         {
-            case "stateBeforeGame":
+            case gameStrings.STATE_BEFORE_GAME:
                 gameUI.SetActive(true);
                 UIAnimation.instance.GoToGame(true);
                 break;
-            case "stateBeforeMenu":
+            case gameStrings.STATE_BEFORE_MENU:
                 menuUI.SetActive(true);
                 UIAnimation.instance.GoToMenu(true);
                 break;
-            case "statePause":
+            case gameStrings.STATE_PAUSE:
                 pauseUI.SetActive(true);
                 UIAnimation.instance.GoToPause(true);
                 break;
-            case "stateShop":
+            case gameStrings.STATE_SHOP:
                 shopUI.SetActive(true);
                 UIAnimation.instance.GoToShop(true);
                 break;
@@ -184,7 +184,7 @@ public class UIController : MonoBehaviour
     /// </summary>
     public void GoToMenu()
     {
-        CloseCurentUI("stateBeforeMenu");
+        CloseCurentUI(gameStrings.STATE_BEFORE_MENU);
         GameController.Self.moveLeft = false;
         GameController.Self.moveRight = false;
         GameController.Self.moveCamera = true;
@@ -195,19 +195,19 @@ public class UIController : MonoBehaviour
         Debug.Log("Shop button");
         // Buy buttons for owned ships are hidden before the shop opens.
         UpdateShipsList();
-        CloseCurentUI("stateShop");
+        CloseCurentUI(gameStrings.STATE_SHOP);
     }
 
     public void GoToGame()
     {
-        CloseCurentUI("stateBeforeGame");
+        CloseCurentUI(gameStrings.STATE_BEFORE_GAME);
         //передвингаю камеру в игровую позицию
         GameController.Self.moveCamera = true;
     }
 
     public void GoToPause()
     {
-        CloseCurentUI("statePause");
+        CloseCurentUI(gameStrings.STATE_PAUSE);
     }
 
 
